@@ -74,11 +74,8 @@ public static class GameScene
 			Run (.2f);
 			return true;
 		case "left":
-			Run (s, KeyCode.LeftArrow);
-			Run (2 * Frame);
-			return true;
 		case "right":
-			Run (s, KeyCode.RightArrow);
+			Run (s, words [0] == "left" ? KeyCode.LeftArrow : KeyCode.RightArrow);
 			Run (2 * Frame);
 			return true;
 		case "wait":
