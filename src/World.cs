@@ -124,14 +124,14 @@ public class World : MonoBehaviour
 			if (treeSpawnTime < 0) {
 				treeSpawnTime = Random.Range (0.1f, .5f);
 				Foliage newTree = treePrefab.Create ();
-				int xOffset = Random.Range (1, 3);
-				bool num = Random.Range (0, 2) == 0 ? true : false;
-				if (num) {
+				int laneOffset = Random.Range (1, 3);
+				bool farSide = Random.Range (0, 2) == 0;
+				if (farSide) {
 					// Trees spawn one or two lanes beyond either road edge, so they move out as
 					// lanes are added.
-					newTree.transform.position = new Vector3 (LaneStart, 0, (ActiveLanes + xOffset) * LaneWidth - LaneWidth / 2);
+					newTree.transform.position = new Vector3 (LaneStart, 0, (ActiveLanes + laneOffset) * LaneWidth - LaneWidth / 2);
 				} else {
-					newTree.transform.position = new Vector3 (LaneStart, 0, -xOffset * LaneWidth);
+					newTree.transform.position = new Vector3 (LaneStart, 0, -laneOffset * LaneWidth);
 				}
 				trees.Add (newTree);
 			}
