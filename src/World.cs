@@ -191,7 +191,7 @@ public class World : MonoBehaviour
 				}
 				// Up to ActiveLanes*10 random tries to find a lane with at least 120 units of gap;
 				// the first hit spawns and stops.
-				for (int gg = 0; gg < ActiveLanes*10; gg++) {
+				for (int attempt = 0; attempt < ActiveLanes*10; attempt++) {
 					int lane = Random.Range(0, ActiveLanes);
 					if (lanes[lane].GetSpaceSinceLastTank() > LaneWidth * 3) {
 						for (int cluster = 0; cluster < clusterLanes; cluster++) {
