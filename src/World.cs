@@ -30,11 +30,9 @@ class Lane {
 		}
 	}
 	public void Clear() {
-		// i-- then i++ leaves i at 0, so it always releases the first tank until the list is
-		// empty.
-		for (int i = 0; i < Tanks.Count; i--, i++) {
-			Tanks[i].Release ();
-			Tanks.RemoveAt (i);
+		while (Tanks.Count > 0) {
+			Tanks[0].Release ();
+			Tanks.RemoveAt (0);
 		}
 	}
 }
