@@ -24,7 +24,7 @@ public class Bike : MonoBehaviour
 	
 	public void Reset() {
 		KeyAccel = 0;
-		xVel = (0);
+		xVel = 0;
 		transform.position = new Vector3 (0, 0, 0);
 	}
 
